@@ -5,9 +5,13 @@ namespace NekoKaidan
 	public class GameNativeCallback : MonoBehaviour
 	{
 		public GameGUIController guiController;
+
+		void Start () {
+			RankingManager.Instance.LobiGetRanking (LobiGetRankingCallback);
+		}
 	
 		/// <summary>
-		/// This is a callback for the ranking request, presumably invoked by name from native code.
+		/// This is the callback for the ranking request made when the game scene starts.
 		/// A failure is only logged.
 		/// </summary>
 		void LobiGetRankingCallback (bool success) {

@@ -20,6 +20,13 @@ namespace NekoKaidan
 			ReviewUnlock        //レビューを促しつつモードを解放する
 		}
 
+		void Start ()
+		{
+			if (SetupDialog ()) {
+				ShowDialog ();
+			}
+		}
+
 		/// <summary>
 		/// This returns false when nothing should be shown, so the caller can skip ShowDialog.
 		/// </summary>

@@ -51,6 +51,7 @@ namespace NekoKaidan
 		void Update ()
 		{
 			UpdateAlpha ();
+			CheckDestroy ();
 		}
 
 		void UpdateAlpha ()
