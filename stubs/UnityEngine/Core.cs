@@ -33,6 +33,7 @@ namespace UnityEngine
 		}
 
 		public static T FindObjectOfType<T>() where T : Object { return Engine.All<T>().FirstOrDefault(); }
+		public static T[] FindObjectsOfType<T>() where T : Object { return Engine.All<T>().ToArray(); }
 	}
 
 	public sealed class GameObject : Object
@@ -226,6 +227,7 @@ namespace UnityEngine
 				var load = pendingLoad;
 				pendingLoad = null;
 				LoadNow(load.Item1, load.Item2);
+				StartPending();
 			}
 			pressed.Clear();
 		}
