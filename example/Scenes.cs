@@ -33,7 +33,7 @@ namespace Example
 
 			var panel = Canvas();
 			var gui = Add<HomeGUIController>("HomeGUIController");
-			Image(UI("Title", panel, 900, 400), "title");
+			Image(UI("Logo", panel, 900, 400), "logo");
 			MakeButton("Start", panel, gui.OnClickStartButton, "スタート");
 			Image(UI("TapMark", panel, 100, 100), "tap_mark").gameObject.AddComponent<BlinkImage>();
 			MakeButton("Share", panel, gui.OnClickShareButton, "シェア");
