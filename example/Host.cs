@@ -35,6 +35,10 @@ namespace Example
 				button.onClick.Invoke();
 				break;
 			case "key":
+				if (arg != "escape") {
+					Console.WriteLine("no key: " + arg);
+					return;
+				}
 				Engine.Press(KeyCode.Escape);
 				break;
 			case "wait":
@@ -44,7 +48,11 @@ namespace Example
 				break;
 			case "native":
 				var receiver = GameObject.Find(arg);
-				if (receiver != null && words.Length > 2) receiver.SendMessage(words[2], words.Length > 3 ? words[3] : null);
+				if (receiver == null || words.Length < 3) {
+					Console.WriteLine("no object: " + arg);
+					return;
+				}
+				receiver.SendMessage(words[2], words.Length > 3 ? words[3] : null);
 				break;
 			case "pause":
 			case "resume":
