@@ -1,7 +1,6 @@
 // Stand-in for the ad service: prints what it would show (`ad: ...`). The interstitial is taken as shown and
 // finished at once, so the caller's scene change happens.
 using System;
-using UnityEngine;
 
 public class AdConfig
 {

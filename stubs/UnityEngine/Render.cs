@@ -72,8 +72,6 @@ namespace UnityEngine
 		public void SetBool(string name, bool value) { parameters[name] = value; }
 		public void SetTrigger(string name) { parameters[name] = true; }
 		public void ResetTrigger(string name) { parameters.Remove(name); }
-		public int GetInteger(string name) { object v; return parameters.TryGetValue(name, out v) ? (int)v : 0; }
-		public bool GetBool(string name) { object v; return parameters.TryGetValue(name, out v) && (bool)v; }
 	}
 
 	public class TextAsset : Object
