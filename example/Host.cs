@@ -2,6 +2,7 @@
 // the device's Java side and the app going to the background.
 using System;
 using System.Globalization;
+using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -9,11 +10,13 @@ namespace Example
 {
 	public static class Host
 	{
-		/// <summary>Registers the scenes, resets the engine, loads build index 0 and runs a frame.</summary>
+		/// <summary>Registers the scenes, resets the engine, keeps PlayerPrefs in playerprefs.json beside the program (this
+		/// copy's device), loads build index 0 and runs a frame.</summary>
 		public static void Start()
 		{
 			Scenes.Register();
 			Engine.Reset();
+			PlayerPrefs.UseFile(Path.Combine(AppContext.BaseDirectory, "playerprefs.json"));
 			Engine.Boot(0);
 		}
 

@@ -185,7 +185,7 @@ namespace UnityEngine
 			pressed.Clear();
 			pendingLoad = null;
 			quit = false;
-			PlayerPrefs.DeleteAll();
+			PlayerPrefs.UseFile(null);
 			Time.time = Time.fixedTime = Time.deltaTime = 0;
 			Time.timeScale = 1;
 			AudioListener.volume = 1;

@@ -1,8 +1,11 @@
 // Stand-in for the Unity engine (UnityEngine): time, input, the application, the device's Java side, logging and
-// PlayerPrefs (kept in memory). The device prints `android: CLASS.METHOD(args)`; Application.Quit prints `quit`.
+// PlayerPrefs (in a file when the host names one, else in memory). The device prints `android: CLASS.METHOD(args)`;
+// Application.Quit prints `quit`.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Text.Json;
 
 namespace UnityEngine
 {
@@ -64,12 +67,25 @@ namespace UnityEngine
 	public static class PlayerPrefs
 	{
 		static readonly Dictionary<string, object> values = new Dictionary<string, object>();
+		static string file;
+
+		/// <summary>Host side: forgets the values, then keeps them in this file (null: in memory only) and reads what it holds.</summary>
+		public static void UseFile(string path)
+		{
+			values.Clear();
+			file = path;
+			if (file == null || !File.Exists(file)) return;
+			foreach (var entry in JsonDocument.Parse(File.ReadAllText(file)).RootElement.EnumerateObject()) {
+				values[entry.Name] = entry.Value.ValueKind == JsonValueKind.Number ? entry.Value.GetInt32() : entry.Value.GetString();
+			}
+		}
 
 		public static int GetInt(string key, int defaultValue = 0) { object v; return values.TryGetValue(key, out v) && v is int ? (int)v : defaultValue; }
-		public static void SetInt(string key, int value) { values[key] = value; }
+		public static void SetInt(string key, int value) { values[key] = value; Save(); }
 		public static string GetString(string key, string defaultValue = "") { object v; return values.TryGetValue(key, out v) && v is string ? (string)v : defaultValue; }
-		public static void SetString(string key, string value) { values[key] = value; }
+		public static void SetString(string key, string value) { values[key] = value; Save(); }
 		public static bool HasKey(string key) { return values.ContainsKey(key); }
-		public static void DeleteAll() { values.Clear(); }
+
+		static void Save() { if (file != null) File.WriteAllText(file, JsonSerializer.Serialize(values)); }
 	}
 }
