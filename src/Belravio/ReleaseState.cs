@@ -10,7 +10,7 @@ namespace Belravio
 
         public static bool IsReleased()
         {
-#if (UNITY_IPHONE || UNITY_EDITOR) && UNITY_IPHONE
+#if UNITY_IPHONE && !UNITY_EDITOR
             return _mgc_isReleasedApp();
 #else
             return true;
