@@ -7,8 +7,9 @@ namespace NekoKaidan
     public class NativePlugin
     {
         /// <summary>
-        /// Java class name the Android side is looked up by. Each public method below builds a
-        /// fresh AndroidJavaClass and disposes it once the static call returns.
+        /// Java class name the Android side is looked up by. Outside an iOS build, each public method
+        /// below builds a fresh AndroidJavaClass and disposes it once the static call returns; an
+        /// iOS build calls the __Internal functions instead.
         /// </summary>
         const string PluginName = "jp.garlaren.superstairs.NativePlugin";
 
@@ -38,9 +39,13 @@ namespace NekoKaidan
         /// </summary>
         public static void SendAnalyticsScreen(string screenName)
         {
+#if UNITY_IPHONE && !UNITY_EDITOR
+            _sendAnalyticsScreen(screenName);
+#else
             using (AndroidJavaClass cls = new AndroidJavaClass(PluginName)) {
                 cls.CallStatic("sendAnalyticsScreenEvent", screenName);
             }
+#endif
         }
 
         /// <summary>
@@ -48,9 +53,13 @@ namespace NekoKaidan
         /// </summary>
         public static void SendAnalyticsClick(string screenName, string labelName)
         {
+#if UNITY_IPHONE && !UNITY_EDITOR
+            _sendAnalyticsClickEvent(screenName, labelName);
+#else
             using (AndroidJavaClass cls = new AndroidJavaClass(PluginName)) {
                 cls.CallStatic("sendAnalyticsClickEvent", screenName, labelName);
             }
+#endif
         }
         #endregion
         #region ソーシャルリンク
@@ -59,9 +68,13 @@ namespace NekoKaidan
         /// </summary>
         public static void Share(string message, string url)
         {
+#if UNITY_IPHONE && !UNITY_EDITOR
+            _share(message, url);
+#else
             using (AndroidJavaClass cls = new AndroidJavaClass(PluginName)) {
                 cls.CallStatic("share", message, url);
             }
+#endif
         }
 
 		/// <summary>
@@ -77,15 +90,23 @@ namespace NekoKaidan
 
         public static void OpenSuperBoysSeriesPage()
         {
+#if UNITY_IPHONE && !UNITY_EDITOR
+            _openSuperBoysPage();
+#else
             using (AndroidJavaClass cls = new AndroidJavaClass(PluginName)) {
                 cls.CallStatic("openSuperBoysPage");
             }
+#endif
         }
         public static void ShowReviewPage()
         {
+#if UNITY_IPHONE && !UNITY_EDITOR
+            _showReviewPage();
+#else
             using (AndroidJavaClass cls = new AndroidJavaClass(PluginName)) {
                 cls.CallStatic("showReviewPage");
             }
+#endif
         }
         #endregion
         #region Adbrix
@@ -95,9 +116,13 @@ namespace NekoKaidan
         /// </summary>
         public static void SendAdbrixEvent(string eventName)
         {
+#if UNITY_IPHONE && !UNITY_EDITOR
+            _sendAdbrixEvent(eventName);
+#else
             using (AndroidJavaClass cls = new AndroidJavaClass(PluginName)) {
                 cls.CallStatic("sendAdbrixEvent", eventName);
             }
+#endif
         }
         #endregion
 
