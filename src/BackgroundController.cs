@@ -67,7 +67,7 @@ namespace NekoKaidan
 		{
 			// Eases a quarter of the way toward the target each frame, so the movement depends on
 			// frame rate.
-			this.transform.position = Vector3.Slerp(this.transform.position,
+			this.transform.position = Vector3.Lerp(this.transform.position,
 			                                    targetPosition,
 			                                    0.25f);
 		}

@@ -26,20 +26,6 @@ namespace UnityEngine
 		public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
 		public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
 		public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
-
-		/// <summary>Turns a toward b as directions while the length goes linearly from one to the other.</summary>
-		public static Vector3 Slerp(Vector3 a, Vector3 b, float t)
-		{
-			t = Mathf.Clamp01(t);
-			float la = a.magnitude, lb = b.magnitude;
-			if (la < 1e-6f || lb < 1e-6f) return Lerp(a, b, t);
-			Vector3 na = a * (1 / la), nb = b * (1 / lb);
-			double dot = Math.Max(-1.0, Math.Min(1.0, na.x * nb.x + na.y * nb.y + na.z * nb.z));
-			double angle = Math.Acos(dot);
-			if (angle < 1e-6 || Math.PI - angle < 1e-6) return Lerp(a, b, t);
-			float wa = (float)(Math.Sin((1 - t) * angle) / Math.Sin(angle)), wb = (float)(Math.Sin(t * angle) / Math.Sin(angle));
-			return (na * wa + nb * wb) * (la + (lb - la) * t);
-		}
 	}
 
 	public struct Quaternion
