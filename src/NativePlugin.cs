@@ -9,7 +9,7 @@ namespace NekoKaidan
         /// <summary>
         /// Java class name the Android side is looked up by. Outside an iOS build, each public method
         /// below builds a fresh AndroidJavaClass and disposes it once the static call returns; an
-        /// iOS build calls the __Internal functions instead.
+        /// iOS build calls the __Internal function declared for it instead, where there is one.
         /// </summary>
         const string PluginName = "jp.garlaren.superstairs.NativePlugin";
 
