@@ -60,9 +60,9 @@ namespace NekoKaidan
 
 		private void ChangeAlpha(int index, float alpha)
 		{
-			var renderer = renderers [index].color;
-			renderer.a = alpha;
-			renderers[index].color = renderer;
+			var color = renderers [index].color;
+			color.a = alpha;
+			renderers[index].color = color;
 		}
 		
 		public void StopEffect()

@@ -102,8 +102,8 @@ namespace NekoKaidan
 			if (collidedBlock != null) {
 				//何らかのブロックにあたっている
 				collidedBlock.ForceFall ();
-                Collider2D lastBlockCollider = GetComponent<BoxCollider2D>();
-                lastBlockCollider.isTrigger = true;
+                Collider2D playerCollider = GetComponent<BoxCollider2D>();
+                playerCollider.isTrigger = true;
 			}
 		}
 

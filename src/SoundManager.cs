@@ -88,8 +88,8 @@ namespace NekoKaidan
         {
             // Upper bound is exclusive for ints, so the index is always in range; an empty gameBGM
             // makes this throw.
-            int length = UnityEngine.Random.Range(0, gameBGM.Length);
-            return gameBGM[length];
+            int index = UnityEngine.Random.Range(0, gameBGM.Length);
+            return gameBGM[index];
         }
 
         public void StopBGM()
