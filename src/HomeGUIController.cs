@@ -30,7 +30,7 @@ namespace NekoKaidan
 		public void OnClickStartButton ()
 		{
             Belravio.Singleton<SoundManager>.Instance.PlaySE(SoundManager.SEType.SelectButton);
-            SceneManager.LoadScene ("ModeSelect");
+            SceneManager.LoadScene (SceneNames.Mode);
 		    // This flag is set after the scene load call. The load only takes effect at the end of
 		    // the frame, so the flag is still recorded.
 		    Belravio.Singleton<GameManager>.Instance.isShownTopScreen = true;

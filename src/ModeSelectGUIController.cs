@@ -80,7 +80,7 @@ namespace NekoKaidan
                 Belravio.Singleton<SoundManager>.Instance.StopBGM ();
 				Belravio.Singleton<GameManager>.Instance.HideBannerAd ();
 			}, (AdConfig adConfig, bool result, bool isSkipped) => {
-				SceneManager.LoadScene ("Home");
+				SceneManager.LoadScene (SceneNames.Top);
 				Belravio.Singleton<GameManager>.Instance.ShowBannerAd ();
 			});
 		}

@@ -27,9 +27,9 @@ namespace NekoKaidan
 			if(!enableScaling)
 				return;
 			 
-			// One pulse is a half sine wave: deg counts frames, and 0.017453292 converts degrees
-			// to radians. With accel 16 it ends after about 12 frames.
-			float scale = Mathf.Sin(0.017453292f * deg++ * accel);
+			// One pulse is a half sine wave: deg counts frames, and deg * accel is the angle in
+			// degrees. With accel 16 it ends after about 12 frames.
+			float scale = Mathf.Sin(Mathf.Deg2Rad * deg++ * accel);
 			var ls = targetButton.transform.localScale;
 			ls.x = 1.0f + scale * changeScale;
 			ls.y = 1.0f + scale * changeScale;
